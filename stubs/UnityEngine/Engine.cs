@@ -24,7 +24,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// Runs a frame with these inputs held: Awake and Start of new objects, FixedUpdate,
 		/// collisions and triggers, button clicks, Update, then destroys and scene loads.
-		/// Returns false once Application.Quit was called.
+		/// Returns false when Application.Quit was called in the frame.
 		/// </summary>
 		public static bool Step (IDictionary<string, float> input) {
 			quit = false;
