@@ -50,11 +50,11 @@ namespace UnityEngine {
 		}
 
 		internal static List<Collider> Colliders () {
-			return Live ().SelectMany (g => g.components).OfType<Collider> ().Where (c => c.enabled).ToList ();
+			return Object.FindObjectsOfType<Collider> ().Where (c => c.enabled).ToList ();
 		}
 
-		static List<MonoBehaviour> Behaviours () {
-			return Live ().SelectMany (g => g.components).OfType<MonoBehaviour> ().ToList ();
+		static MonoBehaviour[] Behaviours () {
+			return Object.FindObjectsOfType<MonoBehaviour> ();
 		}
 
 		internal static void AwakeAll () {

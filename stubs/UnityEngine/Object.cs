@@ -29,7 +29,7 @@ namespace UnityEngine {
 			var map = new Dictionary<Object, Object> ();
 			GameObject copy = original.Copy (null, map);
 			foreach (var pair in map) {
-				if (pair.Key is Component c && !(c is Transform)) { Engine.CopyFields (c, (Component) pair.Value, map); }
+				if (pair.Key is Component c) { Engine.CopyFields (c, (Component) pair.Value, map); }
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;

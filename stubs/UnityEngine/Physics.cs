@@ -66,14 +66,15 @@ namespace UnityEngine {
 			Vector3 d = Vector3.Normalize (direction);
 			foreach (Collider c in Engine.Colliders ()) {
 				if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.Contains (origin)) { continue; }
+				Vector3 lo = c.min, hi = c.max;
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				int face = -1;
 				for (int i = 0; i < 3; i++) {
 					if (d [i] == 0) {
-						if (origin [i] < c.min [i] || origin [i] > c.max [i]) { far = -1; }
+						if (origin [i] < lo [i] || origin [i] > hi [i]) { far = -1; }
 						continue;
 					}
-					float t1 = (c.min [i] - origin [i]) / d [i], t2 = (c.max [i] - origin [i]) / d [i];
+					float t1 = (lo [i] - origin [i]) / d [i], t2 = (hi [i] - origin [i]) / d [i];
 					if (Math.Min (t1, t2) > near) { near = Math.Min (t1, t2); face = i; }
 					far = Math.Min (far, Math.Max (t1, t2));
 				}
