@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class JoinMenuStyler : MonoBehaviour {
 	public GameObject[] playerJoinInfo;
-	SettingsSingleton adad = new SettingsSingleton();
+	SettingsSingleton settings = new SettingsSingleton();
 	// Use this for initialization
 	void Start () {
 		
@@ -11,8 +11,8 @@ public class JoinMenuStyler : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		for (int i = 0; i < adad.getPlayers ().Length; i++) {
-			if (adad.getPlayers () [i]) {
+		for (int i = 0; i < settings.getPlayers ().Length; i++) {
+			if (settings.getPlayers () [i]) {
 				playerJoinInfo [i].SetActive (true);
 			} else {
 				playerJoinInfo [i].SetActive (false);
