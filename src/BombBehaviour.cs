@@ -29,8 +29,8 @@ public class BombBehaviour : MonoBehaviour {
 	void OnTriggerEnter (Collider other) {
 		if (other.gameObject.tag == "Player") {
 			Vector3 direction = other.gameObject.transform.position - transform.position;
-			PlayerController otherPlayerBehaviour = other.gameObject.GetComponent<PlayerController> ();
-			otherPlayerBehaviour.hit (PlayerController.ACTION_TYPES.BOMB, direction);
+			PlayerController otherPlayerController = other.gameObject.GetComponent<PlayerController> ();
+			otherPlayerController.hit (PlayerController.ACTION_TYPES.BOMB, direction);
 		}
 	}
 }

@@ -124,8 +124,8 @@ public class PlayerController : MonoBehaviour {
 			if (Physics.Raycast (transform.position + new Vector3 (0, 0.4f, 0), transform.forward, out hitInfo, hitDistance * 2)) {
 				if (hitInfo.collider.tag == "Player") {
 					Vector3 direction = hitInfo.transform.position - transform.position;
-					PlayerController otherPlayerBehaviour = hitInfo.collider.transform.GetComponent<PlayerController> ();
-					otherPlayerBehaviour.hit (ACTION_TYPES.HIT, direction);
+					PlayerController otherPlayerController = hitInfo.collider.transform.GetComponent<PlayerController> ();
+					otherPlayerController.hit (ACTION_TYPES.HIT, direction);
 				}
 			}
 		}
