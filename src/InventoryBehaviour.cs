@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class InventoryBehaviour {
 
-	PlayerController pb;
+	PlayerController playerController;
 	int playerNumber;
 	GameObject currFloatsam;
 	float gatherTime;
@@ -15,9 +15,9 @@ public class InventoryBehaviour {
 	float minCookingTime = 5f;
 	float maxCookingTime = 10f;
 
-	public InventoryBehaviour (PlayerController pb) {
-		this.pb = pb;
-		playerNumber = pb.playerNumber;
+	public InventoryBehaviour (PlayerController playerController) {
+		this.playerController = playerController;
+		playerNumber = playerController.playerNumber;
 	}
 
 	/// <summary>
