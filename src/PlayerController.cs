@@ -184,7 +184,7 @@ public class PlayerController : MonoBehaviour {
 				handleStateChange (PLAYER_STATES.KNOCKED_OUT);
 				knockedOutTimer = Time.time;
 				knockDirection = Vector3.Normalize (direction);
-				knockStrength = 17 * (hitDistance - Vector3.Magnitude (direction));
+				knockStrength = Mathf.Max (0, 17 * (hitDistance - Vector3.Magnitude (direction)));
 				knockedOutDuration = 0.2f;
 			}
 			if (type == ACTION_TYPES.BOMB) {

@@ -112,6 +112,13 @@ public class GameTests {
 		Program.Run ("15");
 		Assert.True (two.transform.position.x > 0);
 		Assert.Equal (States.IDLE, two.playerState);
+		// beyond hitDistance but in the ray's reach: knocked out, not pulled in
+		Program.Run ("15");
+		Place (two, -3 + 3.5f, 5);
+		Program.Run ("Hit_1");
+		Assert.Equal (States.KNOCKED_OUT, two.playerState);
+		Program.Run ("15");
+		Assert.True (two.transform.position.x >= 0.5f);
 	}
 
 	[Fact]

@@ -109,6 +109,7 @@ namespace UnityEngine {
 		public static float Cos (float f) => (float) Math.Cos (f);
 		public static float Sin (float f) => (float) Math.Sin (f);
 		public static float Abs (float f) => Math.Abs (f);
+		public static float Max (float a, float b) => Math.Max (a, b);
 	}
 
 	public static class Random {
