@@ -27,9 +27,9 @@ public class GameSessionManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>The random position.</returns>
 	Vector3 generateRandomPosition (int i) {
-		float minAngle = (i - 1) * 80;
+		float minAngle = (i - 1) * 90;
 		float maxAngle = (i - 1) * 90 + 80;
-		float randomAngle = Random.Range (minAngle, maxAngle);
+		float randomAngle = Random.Range (minAngle, maxAngle) * Mathf.Deg2Rad;
 		float x = Mathf.Cos (randomAngle) * 8;
 		float z = Mathf.Sin (randomAngle) * 8;
 		return new Vector3 ( x, 6, z );
