@@ -51,7 +51,7 @@ public class WalkBehaviour {
 	/// <param name="vertical">Vertical.</param>
 	Vector3 getNewPosition (float horizontal, float vertical) {
 		if (horizontal != 0 || vertical != 0) {
-			if (speed <= maxSpeed) { 
+			if (speed < maxSpeed) { 
 				speed = speed+1;
 			}
 		} else {
